@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 public class DialogManager {
     private bool mIsStarted;

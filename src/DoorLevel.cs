@@ -1,5 +1,6 @@
 /// <summary>
-/// The numeric values run from 0 to 5, so casting to int gives one less than the name.
+/// One to Six run from 0 to 5, so casting to int gives one less than the name. None, last, is no
+/// level.
 /// </summary>
 public enum DoorLevel
 {
@@ -9,4 +10,5 @@ public enum DoorLevel
     Four,
     Five,
     Six, 
+    None,
 }

@@ -269,6 +269,8 @@ public class Player : MonoBehaviour {
 				AudioManager.Instance.playLevel03Layers();
 				break;
 			}
+		} else if(collider.CompareTag("Enemy")) {
+			hitEnemy(collider.GetComponent<BaseEnemy>());
 		}
 	}
 	
