@@ -278,6 +278,8 @@ namespace UnityEngine
     {
         public float length;
         public bool loop;
+        /// <summary>A state with no transitions out, such as a death: triggers wait until it ends.</summary>
+        public bool locked;
         public AnimationEvent[] events;
 
         public AnimationClip(string name, float length, bool loop, params AnimationEvent[] events)
@@ -307,7 +309,7 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             AnimationClip clip = clips.FirstOrDefault(c => c.name == name);
-            if (clip == null) return;
+            if (clip == null || (current != null && current.locked)) return;
             current = clip;
             time = 0;
         }
