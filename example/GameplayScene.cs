@@ -368,7 +368,7 @@ public static class GameplayScene
     /// <summary>A death: it plays to its end whatever is triggered meanwhile.</summary>
     private static AnimationClip Death(params AnimationEvent[] events)
     {
-        AnimationClip clip = Death(events);
+        AnimationClip clip = Clip("kill", 0.6f, false, events);
         clip.locked = true;
         return clip;
     }
