@@ -86,7 +86,7 @@ public static class GameplayScene
         helmet.GetComponent<LimitedEnemyLifetimeController>().numberOfTimesToSpawn = 2;
         GameObject charger = Enemy<Charger>(Child(enemies, "Charger", new Vector3(7, 0, -3)), typeof(EnemyLifetimeController), 1.5f, 2,
             Clip("idle", 1, true), Clip("antecipate", 1, false, Event(1, "processAttack")),
-            Clip("derrapa", 0.8f, false, Event(0.8f, "endAttack")), Clip("hit", 0.3f, false), Clip("hitRecover", 0.3f, false),
+            Clip("derrapa", 1.3f, false, Event(1.3f, "endAttack")), Clip("hit", 0.3f, false), Clip("hitRecover", 0.3f, false),
             Death(Event(0, "playDeath"), Event(0.6f, "endKill")));
         Charger chargerScript = charger.GetComponent<Charger>();
         chargerScript.aggroRadius = 3;
@@ -129,7 +129,7 @@ public static class GameplayScene
             Element("Onion", ElementType.Cebola, new Vector3(1, 0, 0)),
             Element("Root", ElementType.Raiz01, new Vector3(-1, 0, 0)),
             Element("Rock", ElementType.Pedra01, new Vector3(0, 0, -1)),
-            Element("TotemOff", ElementType.TotemOff, new Vector3(2, 0, 21)),
+            Element("TotemOff", ElementType.TotemOff, new Vector3(4, 0, 21)),
         };
         var props = new GameObject("Bush");
         props.tag = "Props";
