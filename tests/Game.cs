@@ -45,3 +45,12 @@ public static class Game
         return GameplayScene.EnemyRoots[root].GetComponentInChildren<T>();
     }
 }
+
+/// <summary>Fails a test in which a script threw, as Unity would have logged it and gone on.</summary>
+public abstract class SceneTest : System.IDisposable
+{
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+}

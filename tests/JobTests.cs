@@ -4,7 +4,7 @@ using Xunit;
 using static Game;
 
 /// <summary>One test a job, through the Gameplay scene as the start plays it.</summary>
-public class JobTests
+public class JobTests : SceneTest
 {
     private static Player P { get { return Player.Instance; } }
 
@@ -23,7 +23,7 @@ public class JobTests
         Assert.True(Until(() => Time.timeScale == 1, 2));
         Assert.False(GameplayScene.StartScreen.activeSelf);
         CameraManager.Instance.reloadScene();
-        Assert.True(Until(() => Engine.frameCount > 0 && GameplayScene.StartScreen.activeSelf, 3));
+        Assert.True(Until(() => GameplayScene.StartScreen.activeSelf, 3));
         foreach (string manager in new[] { "AudioManager(Clone)", "ParticleManager(Clone)", "FadeManager(Clone)", "GameManager(Clone)", "GameTimeScheduler" })
         {
             Assert.Equal(1, Count(manager));

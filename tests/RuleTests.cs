@@ -5,7 +5,7 @@ using Xunit;
 using static Game;
 
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
-public class RuleTests
+public class RuleTests : SceneTest
 {
     private static Player P { get { return Player.Instance; } }
 
