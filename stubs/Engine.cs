@@ -24,7 +24,6 @@ namespace UnityEngine
 
         /// <summary>Exceptions that scripts threw; each is printed, and the frame goes on as in Unity.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static int frameCount { get; private set; }
 
         // ---- the host's side ----
 
@@ -42,7 +41,6 @@ namespace UnityEngine
             Time.Reset();
             Random.InitState(1);
             fixedTime = 0;
-            frameCount = 0;
             sceneToLoad = null;
             loading = false;
         }
@@ -69,7 +67,6 @@ namespace UnityEngine
         /// <summary>One frame of 1/60 s with these keys held.</summary>
         public static void Step(params KeyCode[] held)
         {
-            frameCount++;
             Input.Hold(held);
             Time.Advance(FrameTime);
             fixedTime += FrameTime * Time.timeScale;

@@ -74,7 +74,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return mActiveSelf; } }
         public bool activeInHierarchy
         {
@@ -126,7 +125,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }

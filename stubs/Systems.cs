@@ -112,15 +112,11 @@ namespace UnityEngine
     {
         public Collider collider;
         public GameObject gameObject;
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public struct RaycastHit
     {
         public Vector3 point, normal;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -207,7 +203,7 @@ namespace UnityEngine
                 nearest = t;
                 found = true;
                 Vector3 normal = (origin + d * t - center).normalized;
-                hitInfo = new RaycastHit { point = center + normal * c.radius, normal = normal, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = center + normal * c.radius, normal = normal };
             }
             return found;
         }
@@ -315,7 +311,6 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
 
         internal void Advance(float dt)
         {
@@ -357,7 +352,6 @@ namespace UnityEngine
         private bool mPlaying, mEmitting = true;
         private float mTime;
 
-        public bool isPlaying { get { return mPlaying; } }
         public bool isStopped { get { return !mPlaying; } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
 
