@@ -47,8 +47,8 @@ public abstract class BaseEnemy : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// One life less, then a short invulnerable window. The last life plays the death, which stays
-	/// invulnerable until OnAwake, and grows the player's sword.
+	/// One life less and the hit-freeze, then a short invulnerable window. The last life plays the
+	/// death, which stays invulnerable until OnAwake, and grows the player's sword.
 	/// </summary>
 	public virtual void takeDamage()
 	{
@@ -56,6 +56,7 @@ public abstract class BaseEnemy : MonoBehaviour {
 		{
 			CurrentLife--;
 			IsVulnerable = false;
+			CameraManager.Freeze(null);
 			if(CurrentLife > 0)
 			{
 				animator.SetTrigger("hit");

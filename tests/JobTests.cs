@@ -172,6 +172,9 @@ public class JobTests : SceneTest
         Engine.Step();
         Assert.Equal(1, charger.CurrentLife);
         Assert.False(charger.IsVulnerable);
+        Assert.Equal(0, Time.timeScale);
+        Engine.Step(3);
+        Assert.Equal(1, Time.timeScale);
         Assert.True(Vector3.Dot(charger.Rigidbody.velocity, charger.transform.position - P.transform.position) > 0);
         Seconds(0.6f);
         Assert.True(charger.IsVulnerable);
