@@ -199,7 +199,7 @@ public static class GameplayScene
         Camera.cameras = new[] { Child(main, "UI Camera", Vector3.zero).AddComponent<UnityEngine.Camera>() };
         StartScreen = Child(main, "StartScreen", Vector3.zero);
         StartScreen.AddComponent<AnimationController>();
-        Animated(StartScreen, Clip("show", 2, false, Event(2, "deactivate")));
+        Animated(StartScreen, Clip("show", 2, false, Event(2, "deactivate"))).updateMode = AnimatorUpdateMode.UnscaledTime;
         GameOverScreen = Child(main, "GameOverScreen", Vector3.zero);
         GameOverScreen.SetActive(false);
         Camera.gameOver = GameOverScreen;
@@ -244,6 +244,7 @@ public static class GameplayScene
         EndScreen = new GameObject("EndScreen");
         EndScreen.AddComponent<TotemEndGame>();
         Totem.endGameAnimator = Animated(EndScreen, Clip("fadeToWhite", 3, false, Event(3, "enableInput")));
+        Totem.endGameAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
         GameObject text = Child(EndScreen, "EndText", Vector3.zero);
         EndText = text.AddComponent<Text>();
         text.AddComponent<TextWritterBlack>();
@@ -281,6 +282,7 @@ public static class GameplayScene
         manager.fade = fade.AddComponent<FadeAnimation>();
         manager.fade.animator = Animated(fade, Clip("opened", 1, true),
             Clip("close", 0.5f, false, Event(0.5f, "finishClosing")), Clip("open", 0.5f, false, Event(0.5f, "finishOpening")));
+        manager.fade.animator.updateMode = AnimatorUpdateMode.UnscaledTime;
         return go;
     }
 

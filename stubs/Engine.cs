@@ -80,7 +80,7 @@ namespace UnityEngine
             }
             Time.deltaTime = FrameTime * Time.timeScale;
             Broadcast("Update");
-            foreach (Animator animator in Live<Animator>()) animator.Advance(FrameTime);
+            foreach (Animator animator in Live<Animator>()) animator.Advance(animator.updateMode == AnimatorUpdateMode.UnscaledTime ? FrameTime : Time.deltaTime);
             foreach (ParticleSystem system in Live<ParticleSystem>()) system.Advance(Time.deltaTime);
             Broadcast("LateUpdate");
             ProcessDestroys();

@@ -287,13 +287,16 @@ namespace UnityEngine
         }
     }
 
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
+
     /// <summary>
     /// Plays the default clip from the start; a trigger starts the clip of that name, which goes back
     /// to the default when it ends. Events call their function on the scripts of this object.
-    /// Advances on unscaled time.
+    /// Advances on scaled time, or on real time in UnscaledTime mode.
     /// </summary>
     public class Animator : Behaviour
     {
+        public AnimatorUpdateMode updateMode;
         public AnimationClip defaultClip;
         public AnimationClip[] clips = new AnimationClip[0];
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();

@@ -20,6 +20,7 @@ public class JobTests : SceneTest
         Engine.LoadScene("Gameplay");
         Engine.Step(60);
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(0, Count("HelmetHitGround(Clone)"));
         Assert.True(Until(() => Time.timeScale == 1, 2));
         Assert.False(GameplayScene.StartScreen.activeSelf);
         CameraManager.Instance.reloadScene();
