@@ -54,8 +54,10 @@ public static class GameplayScene
 
         minionFixed = Enemy<Minion>(Engine.Prefab("MinionFixed"), typeof(EnemyLifetimeController), 2f, 1, MinionClips());
         minionFixed.AddComponent<FixedPatrolScript>();
+        minionFixed.AddComponent<DynamicLayerOrderSorting>();
         minionRandom = Enemy<Minion>(Engine.Prefab("MinionRandom"), typeof(EnemyLifetimeController), 2f, 1, MinionClips());
         minionRandom.AddComponent<RandomPatrolScript>();
+        minionRandom.AddComponent<DynamicLayerOrderSorting>();
 
         Engine.AddScene("Gameplay", Build);
     }
@@ -224,7 +226,8 @@ public static class GameplayScene
         DoorSwitch.previousLevelEnemies = previousEnemies;
         GameObject next = DoorSwitch.nextLevelEnemies = new GameObject("Level2Enemies");
         next.AddComponent<EnemyManager>();
-        Enemy<Minion>(Child(next, "Minion", new Vector3(4, 0, 12)), typeof(EnemyLifetimeController), 2f, 1, MinionClips());
+        Enemy<Minion>(Child(next, "Minion", new Vector3(4, 0, 12)), typeof(EnemyLifetimeController), 2f, 1, MinionClips())
+            .AddComponent<DynamicLayerOrderSorting>();
         next.SetActive(false);
         GameObject newLevel = Child(root, "NewLevel", new Vector3(0, 0, 4));
         newLevel.tag = "NewLevel";

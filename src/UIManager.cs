@@ -30,6 +30,9 @@ public class UIManager : MonoBehaviour {
     if (GameManager.Instance == null) {
       GameObject am = (GameObject)Instantiate(gameManagerPrefab, Vector3.zero, Quaternion.identity);
       DontDestroyOnLoad(am);
+    } else {
+      // The kept GameManager sorted only the first scene; a returning scene gets its sorters here.
+      GameManager.ResetZIndex();
     }
   }
 }

@@ -349,6 +349,19 @@ public class JobTests : SceneTest
         minion.transform.position = new Vector3(20, 0, -2.5f);
         Engine.Step();
         Assert.Equal(2500, minion.model.GetComponent<SpriteRenderer>().sortingOrder);
+        SkipTutorial();
+        Engine.Step();
+        Assert.Equal(-9000, Enemy<Minion>(2).model.GetComponent<SpriteRenderer>().sortingOrder);
+        GameplayScene.DoorSwitch.open();
+        Engine.Step();
+        Assert.Equal(-12000, Enemy<Minion>(1).model.GetComponent<SpriteRenderer>().sortingOrder);
+
+        Player before = P;
+        CameraManager.Instance.reloadScene();
+        Assert.True(Until(() => P != before, 3));
+        Assert.Equal(-8000, Enemy<Helmet>().model.GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal(1000, GameplayScene.Scenery[2].GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal(-2000, GameplayScene.Props.GetComponent<SpriteRenderer>().sortingOrder);
     }
 
     [Fact]
