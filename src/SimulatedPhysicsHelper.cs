@@ -152,13 +152,13 @@ public static class SimulatedPhysicsHelper
 	public static float CalculateUniformVariatedTime(float intialSpace,float finalSpace,float initialVelocity, float aceleration)
 	{
 		// Solves a·t² + 2·v0·t + 2·(s0 − s) = 0, which is the position equation doubled, taking
-		// the −√ root.
+		// the +√ root, the first arrival.
 		float a = aceleration;
 		float p = 2 * initialVelocity;
 		float s = (2 * intialSpace) - (2 * finalSpace);
 		// A negative discriminant makes Sqrt return NaN. An acceleration of 0 divides by zero.
 		float discriminant = (p * p) - (4 * a * s);
-		float t = ((-p - Mathf.Sqrt(discriminant)) / (2 * a));
+		float t = ((-p + Mathf.Sqrt(discriminant)) / (2 * a));
 		return t;
 	}
 

@@ -399,6 +399,8 @@ public class JobTests : SceneTest
         Assert.Equal(-6, SimulatedPhysicsHelper.CalculateStartVelocityTorricelli(10, 2, -16), 4);
         Assert.Equal(10, SimulatedPhysicsHelper.CalculateFinalVelocityTorricelli(6, 2, 16), 4);
         Assert.Equal(2, SimulatedPhysicsHelper.CalculateTimeWithVelocityAndAcceleration(6, 10, 2));
+        Assert.Equal(2, SimulatedPhysicsHelper.CalculateUniformVariatedTime(0, 10, 3, 2), 4);
+        Assert.Equal(2, SimulatedPhysicsHelper.CalculateUniformVariatedTime(0, 16, 10, -2), 4);
         Assert.Equal(5, SimulatedPhysicsHelper.CalculateUniformFinalPosition(5, 3, 0));
         Assert.Throws<System.ArgumentException>(() => SimulatedPhysicsHelper.CalculateUniformVelocity(1, 0));
         Assert.Throws<System.ArgumentException>(() => SimulatedPhysicsHelper.CalculateUniformFinalPosition(0, 1, -1));
