@@ -104,7 +104,7 @@ public class CameraManager : MonoBehaviour {
       if (shakeTimer <= 0) {
         transform.position = originalPosition;
       }
-    } else {
+    } else if (Player.Instance != null) {
       // Follow keeps the camera's own height and only tracks the player's x and z.
       Vector3 pos = Player.Instance.transform.position;
       pos.y = transform.position.y;

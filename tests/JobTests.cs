@@ -335,6 +335,14 @@ public class JobTests : SceneTest
         Engine.Step(2);
         Assert.True(called);
         Assert.Equal(1, Time.timeScale);
+        // Without a player the camera still reloads, which brings one back; the other scripts need one.
+        Seconds(0.5f);
+        Object.Destroy(P.gameObject);
+        Engine.Step();
+        CameraManager.Instance.reloadScene();
+        Assert.True(Until(() => P != null, 3));
+        Assert.DoesNotContain(Engine.Errors, e => e.StackTrace.Contains("CameraManager"));
+        Engine.Errors.Clear();
     }
 
     [Fact]
